@@ -74,6 +74,13 @@ public sealed partial class MainForm : Form
     /// </summary>
     private void Log(string message, bool persist)
     {
+        // The workers log too. The box changes on its own thread: scrolling it from another one
+        // hangs under Mono once the box is full.
+        if (logRichTextBox.InvokeRequired)
+        {
+            logRichTextBox.Invoke(new MethodInvoker(delegate { Log(message, persist); }));
+            return;
+        }
         logRichTextBox.Text = logRichTextBox.Text + string.Format("{0:dd/MM/yyyy HH:mm:ss}", DateTime.Now) + " - " + message + Environment.NewLine;
         logRichTextBox.SelectionStart = logRichTextBox.Text.Length - 1;
         logRichTextBox.ScrollToCaret();
