@@ -198,18 +198,18 @@ public sealed partial class MainForm : Form
             }
             if (As.ShowDialog() == DialogResult.OK)
             {
-                string[] fd = As.itemListBox.SelectedItem.ToString().Split(new char[] { ';' });
+                string[] fd = As.itemListBox.SelectedItem.ToString().Split(new string[] { " - " }, StringSplitOptions.None);
                 As.Dispose();
                 foreach (string Str2 in fd)
                 {
-                    comma = Str2.Trim().Split(new char[] { '-' });
+                    comma = Str2.Trim().Split(new char[] { ':' }, 2);
                     if (comma[0].Trim() == "Client ID")
                         args_2 = Convert.ToInt32(comma[1].Trim());
 
                     if (comma[0].Trim() == "Since")
                     {
-                        string[] astring = comma[1].Trim().Substring(0, comma[1].Trim().IndexOf(" (")).Split(new char[] { '/' });
-                        args = new DateTime(Convert.ToInt32(astring[0]), Convert.ToInt32(astring[1]), Convert.ToInt32(astring[2]));
+                        string[] astring = comma[1].Trim().Split(new char[] { '/' });
+                        args = new DateTime(Convert.ToInt32(astring[2]), Convert.ToInt32(astring[1]), Convert.ToInt32(astring[0]));
                     }
                 }
             }
@@ -534,11 +534,11 @@ public sealed partial class MainForm : Form
             }
             if (As.ShowDialog() == DialogResult.OK)
             {
-                string[] fd = As.itemListBox.SelectedItem.ToString().Split(new char[] { ';' });
+                string[] fd = As.itemListBox.SelectedItem.ToString().Split(new string[] { " - " }, StringSplitOptions.None);
                 As.Dispose();
                 foreach (string Str2 in fd)
                 {
-                    comma = Str2.Trim().Split(new char[] { '-' });
+                    comma = Str2.Trim().Split(new char[] { ':' }, 2);
                     if (comma[0].Trim() == "Client Name")
                     {
                         title = comma[1].Trim();

@@ -32,6 +32,15 @@ public class MainFormTests
         return Log(main);
     }
 
+    private static void ChooseSecondClient()
+    {
+        Forms.WhenReady<SelectionDialog>(d => true, d =>
+        {
+            d.itemListBox.SelectedIndex = 1;
+            Forms.Click(d, "btnOK");
+        });
+    }
+
     [Fact]
     public void ShowTimeLogsTheDb2Timestamp()
     {
@@ -74,6 +83,18 @@ public class MainFormTests
     }
 
     [Fact]
+    public void BuildPaymentFileAsksForTheChosenClientsArchive()
+    {
+        MainForm main = OpenMainForm();
+        ChooseSecondClient();
+
+        string log = RunWorker(main, "StatusBackgroundWorker_DoWork", "token", "TWO");
+
+        Assert.Contains(">> 9 Since: " + string.Format("{0:d}", new DateTime(2026, 1, 9)), log);
+        Assert.Contains(">> \\Updates9.zip error:There are no updates for Updates9.zip", log);
+    }
+
+    [Fact]
     public void MailMergeDownloadsTheClientsTestFile()
     {
         MainForm main = OpenMainForm();
@@ -83,6 +104,18 @@ public class MainFormTests
 
         Assert.Contains("The file:t7.docx has been downloaded", log);
         Assert.Equal("seven\n", File.ReadAllText(Path.Combine(Application.StartupPath, "t7.docx")));
+    }
+
+    [Fact]
+    public void MailMergeLooksForTheChosenClientsTestFile()
+    {
+        MainForm main = OpenMainForm();
+        ChooseSecondClient();
+
+        string log = RunWorker(main, "MailMergeBackgroundWorker_DoWork", "token", "TWO");
+
+        Assert.Contains(">> 09/01/2026 - Processing Requests...", log);
+        Assert.Contains("The file:t9.docx has been downloaded", log);
     }
 
     [Fact]
