@@ -128,6 +128,7 @@ public class MainFormTests
         Assert.Matches("^[0-9a-f]{32}$", newKey);
         Assert.Contains("This login code does not have sufficient information", RunWorker(main, "StatusBackgroundWorker_DoWork", "token", "PWD"));
         Assert.Contains(">> 5 Since:", RunWorker(main, "StatusBackgroundWorker_DoWork", "token", newKey));
+        Assert.EndsWith("This login code does not have sufficient information\n", RunWorker(main, "ChangePasswordBackgroundWorker_DoWork", "token", "NOSUCH1"));
     }
 
     [Fact]

@@ -196,17 +196,16 @@ public sealed class StandInServer
     {
         if (name == "set_new_profile_key")
         {
+            List<DataRow> held = data.Tables.Cast<DataTable>()
+                .Where(t => t.Columns.Contains("key"))
+                .SelectMany(t => t.Rows.Cast<DataRow>())
+                .Where(r => r["key"].ToString() == key)
+                .ToList();
+            if (held.Count == 0)
+                return Succeed("data", new JArray());
             string newKey = NewKey();
-            foreach (DataTable table in data.Tables)
-            {
-                if (!table.Columns.Contains("key"))
-                    continue;
-                foreach (DataRow row in table.Rows)
-                {
-                    if (row["key"].ToString() == key)
-                        row["key"] = newKey;
-                }
-            }
+            foreach (DataRow row in held)
+                row["key"] = newKey;
             return Succeed("data", new JArray(new JObject { { "profile_key", newKey } }));
         }
         if (name == "fn_reg_vendor_update" || name == "fn_auth_vendor_update")
