@@ -199,7 +199,7 @@ public sealed class VendorEditForm : Form
 		DataRow row = dataSet.Tables["fn_reg_vendor_get_data"].Rows[0];
 		txtRegisterNumber.Text = row["register_number"].ToString().Trim();			
 		txtType.Text = row["type"].ToString().Trim();						
-		txtTaxCode.Text = row["phone"].ToString().Trim();
+		txtTaxCode.Text = row["tax_code"].ToString().Trim();
 		txtName.Text = row["name"].ToString().Trim();
 		txtPhone.Text = row["contact_phone"].ToString().Trim();
 		txtEmail.Text = row["email"].ToString().Trim();
@@ -214,9 +214,9 @@ public sealed class VendorEditForm : Form
 		}
 
 		//Special business
-		if (row["city"].ToString() != string.Empty)			
+		if (row["special_business_number"].ToString() != string.Empty)			
 		{
-			DataRow[] found = dataSet.Tables[businessTable].Select("code = '" + row["city"].ToString().Trim() + "'");
+			DataRow[] found = dataSet.Tables[businessTable].Select("code = '" + row["special_business_number"].ToString().Trim() + "'");
 			if (found.Length != 0)
 				cboBusiness.Text = found[0]["name"].ToString();
 		}
@@ -244,7 +244,11 @@ public sealed class VendorEditForm : Form
 		if (MainForm3.Authenticate(txtMerchantNumber.Text.Trim(), false))
 		{
 			List<MainForm3.BusinessTypeItem> items = MainForm3.GetBusinessTypes(false);
-			if (items == null) return;
+			if (items == null)
+			{
+				DialogResult = DialogResult.Cancel;
+				return;
+			}
 
 			foreach (MainForm3.BusinessTypeItem item in items)
 			{
@@ -646,7 +650,8 @@ public sealed class VendorEditForm : Form
 			request.address = txtAddress.Text.Trim();
 			request.phone = txtPhone.Text.Trim();
 			request.email = txtEmail.Text.Trim();
-			request.mcc_code = dataSet.Tables[businessTable].Rows[cboBusiness.SelectedIndex]["code"].ToString();
+			if (cboBusiness.SelectedIndex >= 0)
+				request.mcc_code = dataSet.Tables[businessTable].Rows[cboBusiness.SelectedIndex]["code"].ToString();
 
 			MainForm3.MerchantRequest response;
 			if (!MainForm3.SendMerchantRequest(request, out response,false))

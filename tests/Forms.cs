@@ -15,15 +15,14 @@ using Xunit;
 /// </summary>
 static class Forms
 {
-    private static bool serverStarted;
+    public static StandInServer Server;
 
     public static PosForm SignIn()
     {
-        if (!serverStarted)
+        if (Server == null)
         {
-            StandInServer server = new StandInServer(5081, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
-            new Thread(server.Run) { IsBackground = true }.Start();
-            serverStarted = true;
+            Server = new StandInServer(5081, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
+            new Thread(Server.Run) { IsBackground = true }.Start();
         }
         Assert.Equal(string.Empty, PosForm.Login("tester", "pass"));
         PosForm pos = new PosForm();

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -53,13 +54,42 @@ public class VendorEditFormTests
         OpenVendor(pos, "1", f =>
         {
             shown = new[] { "cboBank", "cboBusiness", "cboCity" }.Select(c => string.Join(",", Forms.Field<ComboBox>(f, c).Items.Cast<object>()))
-                .Concat(new[] { "txtTaxCode", "txtMerchantNumber", "cboCity", "cboDistrict", "lblStatus" }.Select(c => Text(f, c))).ToArray();
+                .Concat(new[] { "txtTaxCode", "txtMerchantNumber", "cboBusiness", "cboCity", "cboDistrict", "lblStatus" }.Select(c => Text(f, c))).ToArray();
             f.Close();
         });
 
-        Assert.Equal(new[] { "Vietcombank,MB Bank", "Tạp hóa,Nhà hàng", "Hà Nội,Hồ Chí Minh", "0100000001", "00000001", "Hà Nội", "Ba Đình",
+        Assert.Equal(new[] { "Vietcombank,MB Bank", "Tạp hóa,Nhà hàng", "Hà Nội,Hồ Chí Minh", "0100000001", "00000001", "Nhà hàng", "Hà Nội", "Ba Đình",
             "Hồ sơ đã được duyệt. Vui lòng nhận mã kích hoạt tại bước tiếp theo." }, shown);
         Assert.Equal("Vendor 1: nothing saved", Text(pos, "lblStatus"));
+
+        // Without the gateway's business types the dialog closes by itself after the message.
+        DataTable businessTypes = Forms.Field<DataSet>(Forms.Server, "data").Tables["business_types"];
+        bool waiting = true;
+        bool leftOpen = false;
+        int ticksAfterMessage = 0;
+        businessTypes.TableName = "business_types_unavailable";
+        try
+        {
+            using (Forms.MessageBoxes boxes = new Forms.MessageBoxes())
+            {
+                // Shown goes on as soon as the message closes; still open a second later, it is
+                // left open for good.
+                Forms.WhenReady<VendorEditForm>(f => waiting && boxes.Texts.Count > 0 && f.DialogResult == DialogResult.None && ++ticksAfterMessage > 20, f =>
+                {
+                    leftOpen = true;
+                    f.Close();
+                });
+                OpenVendor(pos, "1", null);
+                waiting = false;
+                Assert.Single(boxes.Texts);
+            }
+        }
+        finally
+        {
+            businessTypes.TableName = "business_types";
+        }
+
+        Assert.False(leftOpen);
     }
 
     [Fact]
@@ -108,11 +138,8 @@ public class VendorEditFormTests
         PosForm pos = Forms.SignIn();
         using (new Forms.MessageBoxes())
         {
-            OpenVendor(pos, "3", f =>
-            {
-                Forms.Field<ComboBox>(f, "cboBusiness").SelectedIndex = 0;
-                Forms.Click(f, "btnApprove");
-            });
+            // No business is chosen: the gateway is asked without one.
+            OpenVendor(pos, "3", f => Forms.Click(f, "btnApprove"));
         }
 
         Assert.Equal("Vendor 3: registration saved", Text(pos, "lblStatus"));
