@@ -535,6 +535,8 @@ public sealed partial class MainForm : Form
             if (As.ShowDialog() == DialogResult.OK)
             {
                 string[] fd = As.itemListBox.SelectedItem.ToString().Split(new string[] { " - " }, StringSplitOptions.None);
+                // The items were added in row order, so the chosen item's index is its row.
+                Row = Ds_2.Tables["Table"].Rows[As.itemListBox.SelectedIndex];
                 As.Dispose();
                 foreach (string Str2 in fd)
                 {
@@ -617,9 +619,7 @@ public sealed partial class MainForm : Form
                 PosForm.GetClient().DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Token", PosForm.GetToken());
             }
 
-            // title is inserted unquoted, so it must already be a valid JSON value, such as a
-            // number, for the body to parse.
-            StringContent content = new StringContent("{\"ref_your_client_id\":" + title + "}", Encoding.UTF8, "application/json");
+            StringContent content = new StringContent("{\"ref_your_client_id\":" + JsonConvert.SerializeObject(Row["ref_your_client_id"]) + "}", Encoding.UTF8, "application/json");
             // This setting is process-wide and affects every later connection made through
             // ServicePointManager, not just this request. .NET Framework 4.5 does not offer TLS
             // 1.2 by default.

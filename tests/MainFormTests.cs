@@ -104,6 +104,8 @@ public class MainFormTests
 
         Assert.Contains("The file:t7.docx has been downloaded", log);
         Assert.Equal("seven\n", File.ReadAllText(Path.Combine(Application.StartupPath, "t7.docx")));
+        // A client that uses its previous files asks for them by its id; this one has none.
+        Assert.EndsWith("Unable to get target download path\n", RunWorker(main, "MailMergeBackgroundWorker_DoWork", "token", "PREV"));
     }
 
     [Fact]
