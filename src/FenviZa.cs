@@ -134,10 +134,11 @@ public sealed class FileBrowserForm : Form
         // Header cells report a row index of -1, so they are ignored.
         if (e.RowIndex >= 0)
         {
-            // The path is extended first so GetAttributes checks the entry itself. A folder
-            // reloads the list; a file must pass ValidateSelection before the dialog closes.
+            // The path is extended first so the check sees the entry itself. Anything but a file,
+            // such as a folder or a drive that is not ready, reloads the list, and LoadEntries
+            // says why it cannot; a file must pass ValidateSelection before the dialog closes.
             AppendRowToPath(e.RowIndex);
-            if ((System.IO.File.GetAttributes(pathLabel.Text) & System.IO.FileAttributes.Directory) == System.IO.FileAttributes.Directory)
+            if (!System.IO.File.Exists(pathLabel.Text))
             {
                 LoadEntries();
             }
@@ -192,35 +193,46 @@ public sealed class FileBrowserForm : Form
         entryTable.Rows.Clear();
         if (pathLabel.Text != CallerCheck.GetString(742948057))
         {
-            string[] directories = Directory.GetDirectories(pathLabel.Text);
-            foreach (string directory in directories)
+            try
             {
-                System.Data.DataRow directoryRow = entryTable.NewRow();
-                // Folder names get the same suffix that the icon loop below looks for, which is
-                // how folder rows get the folder icon.
-                directoryRow[CallerCheck.GetString(743001441)] = Path.GetFileName(directory) + CallerCheck.GetString(743002163);
-                entryTable.Rows.Add(directoryRow);
+                string[] directories = Directory.GetDirectories(pathLabel.Text);
+                foreach (string directory in directories)
+                {
+                    System.Data.DataRow directoryRow = entryTable.NewRow();
+                    // Folder names get the same suffix that the icon loop below looks for, which is
+                    // how folder rows get the folder icon.
+                    directoryRow[CallerCheck.GetString(743001441)] = Path.GetFileName(directory) + CallerCheck.GetString(743002163);
+                    entryTable.Rows.Add(directoryRow);
+                }
+                string filePattern = CallerCheck.GetString(743033912);
+                // Later matches overwrite earlier ones, so when several apply, the last check wins.
+                if (SearchPattern.Contains(CallerCheck.GetString(743009718)))
+                {
+                    filePattern = CallerCheck.GetString(742948232);
+                }
+                if (SearchPattern.Contains(CallerCheck.GetString(743000744)))
+                {
+                    filePattern = CallerCheck.GetString(742948133);
+                }
+                if (SearchPattern.Contains(CallerCheck.GetString(742948346)))
+                {
+                    filePattern = CallerCheck.GetString(742943829);
+                }
+                string[] files = Directory.GetFiles(pathLabel.Text, filePattern);
+                foreach (string file in files)
+                {
+                    System.Data.DataRow fileRow = entryTable.NewRow();
+                    fileRow[CallerCheck.GetString(743001441)] = Path.GetFileName(file);
+                    entryTable.Rows.Add(fileRow);
+                }
             }
-            string filePattern = CallerCheck.GetString(743033912);
-            // Later matches overwrite earlier ones, so when several apply, the last check wins.
-            if (SearchPattern.Contains(CallerCheck.GetString(743009718)))
+            catch (UnauthorizedAccessException ex)
             {
-                filePattern = CallerCheck.GetString(742948232);
+                MessageBox.Show(this, ex.Message);
             }
-            if (SearchPattern.Contains(CallerCheck.GetString(743000744)))
+            catch (IOException ex)
             {
-                filePattern = CallerCheck.GetString(742948133);
-            }
-            if (SearchPattern.Contains(CallerCheck.GetString(742948346)))
-            {
-                filePattern = CallerCheck.GetString(742943829);
-            }
-            string[] files = Directory.GetFiles(pathLabel.Text, filePattern);
-            foreach (string file in files)
-            {
-                System.Data.DataRow fileRow = entryTable.NewRow();
-                fileRow[CallerCheck.GetString(743001441)] = Path.GetFileName(file);
-                entryTable.Rows.Add(fileRow);
+                MessageBox.Show(this, ex.Message);
             }
         }
         else
@@ -280,8 +292,13 @@ public sealed class FileBrowserForm : Form
         }
         else
         {
+            // A folder opens as on a double click, so only a file is validated and returned.
             AppendRowToPath(rowIndex);
-            if (ValidateSelection())
+            if (!File.Exists(pathLabel.Text))
+            {
+                LoadEntries();
+            }
+            else if (ValidateSelection())
             {
                 DialogResult = DialogResult.OK;
             }

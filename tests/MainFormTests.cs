@@ -134,6 +134,23 @@ public class MainFormTests
     }
 
     [Fact]
+    public void TestSaysWhyTheChooserCannotListItsStartFolder()
+    {
+        MainForm main = OpenMainForm();
+        int ticksAfterMessage = 0;
+        using (Forms.MessageBoxes boxes = new Forms.MessageBoxes())
+        {
+            // The message comes from Load; a click before Load has ended would be lost.
+            Forms.WhenReady<FileBrowserForm>(b => boxes.Texts.Count > 0 && ++ticksAfterMessage > 2, b => Forms.Click(b, "cancelButton"));
+
+            Forms.Click(main, "testButton");
+
+            Assert.Contains(boxes.Texts, t => t.Contains(Application.StartupPath));
+        }
+        Assert.EndsWith("Cancelled by user\n", Log(main));
+    }
+
+    [Fact]
     public void PayableCasesLogsOneLinePerCase()
     {
         MainForm main = OpenMainForm();
