@@ -329,9 +329,10 @@ public sealed partial class MainForm : Form
     /// </summary>
     private string WriteInExcel(DataTable dt, string file)
     {
+        Excel.Application obj = null;
         try
         {
-            Excel.Application obj = new Excel.Application();
+            obj = new Excel.Application();
             Excel.Workbook res = obj.Application.Workbooks.Add(Type.Missing);
             obj.Visible = false;
             // With alerts off, Excel shows no prompts, such as the overwrite question on SaveAs,
@@ -414,12 +415,14 @@ public sealed partial class MainForm : Form
             res.SaveAs(file, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Excel.XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
             res.Close(true, Type.Missing, Type.Missing);
             obj.Quit();
-            Marshal.ReleaseComObject(res);
+            Marshal.ReleaseComObject(g);
             Marshal.ReleaseComObject(res);
             Marshal.ReleaseComObject(obj);
         }
         catch (Exception e)
         {
+            if (obj != null)
+                obj.Quit();
             return e.Message;
         }
         return string.Empty;
