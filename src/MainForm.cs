@@ -90,9 +90,17 @@ public sealed partial class MainForm : Form
         }
     }
 
+    /// <summary>
+    /// The workers share token and PosForm's request key, so none starts while another runs.
+    /// </summary>
+    private bool AnyWorkerBusy()
+    {
+        return statusBackgroundWorker.IsBusy || mailMergeBackgroundWorker.IsBusy || changePasswordBackgroundWorker.IsBusy || listCasesBackgroundWorker.IsBusy;
+    }
+
     void ExcelButton_Clicked(object sender, EventArgs e)
     {
-        if (statusBackgroundWorker.IsBusy)
+        if (AnyWorkerBusy())
         {
             Log("Only one process can execute at any time");
             return;
@@ -430,7 +438,7 @@ public sealed partial class MainForm : Form
 
     void MailMergeButton_Clicked(object sender, EventArgs e)
     {
-        if (mailMergeBackgroundWorker.IsBusy)
+        if (AnyWorkerBusy())
         {
             Log("Only one process can execute at any time");
             return;
@@ -769,7 +777,7 @@ public sealed partial class MainForm : Form
 
     void ChangePassword_Click(object sender, EventArgs e)
     {
-        if (changePasswordBackgroundWorker.IsBusy)
+        if (AnyWorkerBusy())
         {
             Log("Only one process can execute at any time");
             return;
@@ -823,7 +831,7 @@ public sealed partial class MainForm : Form
     }
     void ListCasesButton_Click(object sender, EventArgs e)
     {
-        if (listCasesBackgroundWorker.IsBusy)
+        if (AnyWorkerBusy())
         {
             Log("Only one process can execute at any time");
             return;
@@ -961,6 +969,10 @@ public sealed partial class MainForm : Form
                 Log("An error ocurred while running the query:" + ex.Message);
                 return;
             }
+            finally
+            {
+                sqlConnection.Dispose();
+            }
         }
         else
         {
@@ -986,7 +998,7 @@ public sealed partial class MainForm : Form
 
     /// <summary>
     /// Reads server and database names from "key=value;" text and stores them in
-    /// cs_CommunicationMethod and cs_DbConnectionString. It may also change LogStatus. It returns
+    /// cs_CommunicationMethod and cs_DbConnectionString, and on success sets LogStatus. It returns
     /// an empty string on success, otherwise the reason. Keys are case-insensitive and the last
     /// occurrence wins. A value keeps only the text between the first and second '=', so
     /// "Server=a=b" yields "a".
@@ -995,6 +1007,8 @@ public sealed partial class MainForm : Form
     {
         string[] pair;
         string result = string.Empty;
+        cs_CommunicationMethod = string.Empty;
+        cs_DbConnectionString = string.Empty;
         foreach (string part in text.Split(new char[] { ';' }))
         {
             pair = part.Split(new char[] { '=' });
@@ -1014,7 +1028,7 @@ public sealed partial class MainForm : Form
             }
         }
         // cs_CommunicationMethod is typed object so it can be compared with DBNull.Value here. It
-        // starts as an empty string, so the server check fails until a file supplies "server" or
+        // is emptied above, so the server check fails unless this file supplies "server" or
         // "data source".
         if (cs_CommunicationMethod != (object)DBNull.Value && cs_CommunicationMethod.ToString() == string.Empty)
         {
@@ -1068,7 +1082,9 @@ public sealed partial class MainForm : Form
                 }
             }
             // These three checks run in order, and a later match overwrites LogStatus. The Local
-            // test comes after the Online test, so a "." server ends as Local.
+            // test comes after the Online test, so a "." server ends as Local. Any other server
+            // is on the LAN, whatever an earlier file set.
+            LogStatus = PosForm.ConnectionType.LAN;
             if (cs_CommunicationMethod.ToString().Trim() == "online" || cs_CommunicationMethod.ToString().Trim() == "cloud" || cs_CommunicationMethod.ToString().Trim() == "api" || cs_CommunicationMethod.ToString().Trim().Contains("http"))
             {
                 LogStatus = PosForm.ConnectionType.Online;
