@@ -134,19 +134,30 @@ public class MainFormTests
     }
 
     [Fact]
-    public void TestSaysWhyTheChooserCannotListItsStartFolder()
+    public void TestChooserSaysWhatItCannotListAndOpensADriveOnSelect()
     {
         MainForm main = OpenMainForm();
         int ticksAfterMessage = 0;
+        DialogResult afterSelect = DialogResult.OK;
+        string opened = null;
         using (Forms.MessageBoxes boxes = new Forms.MessageBoxes())
         {
             // The message comes from Load; a click before Load has ended would be lost.
-            Forms.WhenReady<FileBrowserForm>(b => boxes.Texts.Count > 0 && ++ticksAfterMessage > 2, b => Forms.Click(b, "cancelButton"));
+            Forms.WhenReady<FileBrowserForm>(b => boxes.Texts.Count > 0 && ++ticksAfterMessage > 2, b =>
+            {
+                Forms.Click(b, "upButton");
+                Forms.Click(b, "selectButton");
+                afterSelect = b.DialogResult;
+                opened = b.pathLabel.Text;
+                Forms.Click(b, "cancelButton");
+            });
 
             Forms.Click(main, "testButton");
 
             Assert.Contains(boxes.Texts, t => t.Contains(Application.StartupPath));
         }
+        Assert.Equal(DialogResult.None, afterSelect);
+        Assert.True(Directory.Exists(opened));
         Assert.EndsWith("Cancelled by user\n", Log(main));
     }
 
