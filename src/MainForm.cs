@@ -933,6 +933,11 @@ public sealed partial class MainForm : Form
             Log("An error ocurred while reading the file:" + ex.Message);
             return;
         }
+        catch (UnauthorizedAccessException ex)
+        {
+            Log("An error ocurred while reading the file:" + ex.Message);
+            return;
+        }
         parseError = ParseConnectionString(fileContent);
         if (parseError != string.Empty)
         {
