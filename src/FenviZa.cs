@@ -134,18 +134,25 @@ public sealed class FileBrowserForm : Form
         // Header cells report a row index of -1, so they are ignored.
         if (e.RowIndex >= 0)
         {
-            // The path is extended first so the check sees the entry itself. Anything but a file,
-            // such as a folder or a drive that is not ready, reloads the list, and LoadEntries
-            // says why it cannot; a file must pass ValidateSelection before the dialog closes.
-            AppendRowToPath(e.RowIndex);
-            if (!System.IO.File.Exists(pathLabel.Text))
-            {
-                LoadEntries();
-            }
-            else if (ValidateSelection())
-            {
-                DialogResult = DialogResult.OK;
-            }
+            OpenRow(e.RowIndex);
+        }
+    }
+
+    /// <summary>
+    /// The path is extended first so the check sees the entry itself. Anything but a file, such as
+    /// a folder or a drive that is not ready, reloads the list, and LoadEntries says why it
+    /// cannot; a file must pass ValidateSelection before the dialog closes.
+    /// </summary>
+    private void OpenRow(int rowIndex)
+    {
+        AppendRowToPath(rowIndex);
+        if (!File.Exists(pathLabel.Text))
+        {
+            LoadEntries();
+        }
+        else if (ValidateSelection())
+        {
+            DialogResult = DialogResult.OK;
         }
     }
 
@@ -226,11 +233,7 @@ public sealed class FileBrowserForm : Form
                     entryTable.Rows.Add(fileRow);
                 }
             }
-            catch (UnauthorizedAccessException ex)
-            {
-                MessageBox.Show(this, ex.Message);
-            }
-            catch (IOException ex)
+            catch (Exception ex) when (ex is UnauthorizedAccessException || ex is IOException)
             {
                 MessageBox.Show(this, ex.Message);
             }
@@ -292,16 +295,7 @@ public sealed class FileBrowserForm : Form
         }
         else
         {
-            // A folder opens as on a double click, so only a file is validated and returned.
-            AppendRowToPath(rowIndex);
-            if (!File.Exists(pathLabel.Text))
-            {
-                LoadEntries();
-            }
-            else if (ValidateSelection())
-            {
-                DialogResult = DialogResult.OK;
-            }
+            OpenRow(rowIndex);
         }
     }
 

@@ -928,12 +928,7 @@ public sealed partial class MainForm : Form
         {
             fileContent = File.ReadAllText(path);
         }
-        catch (IOException ex)
-        {
-            Log("An error ocurred while reading the file:" + ex.Message);
-            return;
-        }
-        catch (UnauthorizedAccessException ex)
+        catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
         {
             Log("An error ocurred while reading the file:" + ex.Message);
             return;
