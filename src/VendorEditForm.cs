@@ -241,16 +241,16 @@ public sealed class VendorEditForm : Form
 
 		// The city list is fetched only after the merchant number authenticates; otherwise cboCity
 		// stays empty and the city lookup below finds nothing.
-		if (MainForm3.Authenticate(txtMerchantNumber.Text.Trim(), false))
+		if (GatewayClient.Authenticate(txtMerchantNumber.Text.Trim(), false))
 		{
-			List<MainForm3.BusinessTypeItem> items = MainForm3.GetBusinessTypes(false);
+			List<GatewayClient.BusinessTypeItem> items = GatewayClient.GetBusinessTypes(false);
 			if (items == null)
 			{
 				DialogResult = DialogResult.Cancel;
 				return;
 			}
 
-			foreach (MainForm3.BusinessTypeItem item in items)
+			foreach (GatewayClient.BusinessTypeItem item in items)
 			{
 				// Rows are appended in item order so that cboCity.SelectedIndex matches the row
 				// index.
@@ -372,11 +372,11 @@ public sealed class VendorEditForm : Form
 		//Fill district
 		if (cboCity.SelectedIndex < 0) return;
 		
-		List<MainForm3.DistrictItem> items = MainForm3.GetDistricts(dataSet.Tables[cityTable].Rows[cboCity.SelectedIndex]["code"].ToString(), false);
+		List<GatewayClient.DistrictItem> items = GatewayClient.GetDistricts(dataSet.Tables[cityTable].Rows[cboCity.SelectedIndex]["code"].ToString(), false);
 		if (items == null) return;
 
 		dataSet.Tables[districtTable].Rows.Clear();
-		foreach (MainForm3.DistrictItem item in items)
+		foreach (GatewayClient.DistrictItem item in items)
 		{
 			dataSet.Tables[districtTable].Rows.Add(new object[] { item.code, item.name });
 		} 
@@ -627,10 +627,10 @@ public sealed class VendorEditForm : Form
 		//Save registration
 		if (txtRegisterNumber.Text.Trim() == string.Empty)
 		{
-			if (!MainForm3.Authenticate(txtMerchantNumber.Text.Trim(), false))
+			if (!GatewayClient.Authenticate(txtMerchantNumber.Text.Trim(), false))
 				return;
 
-			MainForm3.MerchantRequest request = new MainForm3.MerchantRequest();
+			GatewayClient.MerchantRequest request = new GatewayClient.MerchantRequest();
 			request.type = txtType.Text.Trim();
 			request.register_number = txtTaxCode.Text.Trim();
 			request.company_name = txtName.Text.Trim();
@@ -653,8 +653,8 @@ public sealed class VendorEditForm : Form
 			if (cboBusiness.SelectedIndex >= 0)
 				request.mcc_code = dataSet.Tables[businessTable].Rows[cboBusiness.SelectedIndex]["code"].ToString();
 
-			MainForm3.MerchantRequest response;
-			if (!MainForm3.SendMerchantRequest(request, out response,false))
+			GatewayClient.MerchantRequest response;
+			if (!GatewayClient.SendMerchantRequest(request, out response,false))
 				return;
 
 			if (response == null) return;

@@ -13,7 +13,7 @@ using Newtonsoft.Json.Linq;
 /// failure the lists come back null and the other methods false; unless silent, the failure is
 /// also shown.
 /// </summary>
-public static class MainForm3
+public static class GatewayClient
 {
 	public sealed class BusinessTypeItem
 	{
