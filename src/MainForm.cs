@@ -154,7 +154,7 @@ public sealed partial class MainForm : Form
                                              "default",
                                              "Table",
                                              "{}");
-        if (!selectObject.HasError)
+        if (!selectObject.Succeeded)
         {
             Log(">> " + selectObject.ErrorMessage);
             return;
@@ -491,7 +491,7 @@ public sealed partial class MainForm : Form
                                              "default",
                                              "Table",
                                              "{}");
-        if (!selectObject.HasError)
+        if (!selectObject.Succeeded)
         {
             Log(">> " + selectObject.ErrorMessage);
             return;
@@ -587,7 +587,7 @@ public sealed partial class MainForm : Form
                                                    title,
                                                    "Table",
                                                    "{}");
-            if (!selectObject_2.HasError)
+            if (!selectObject_2.Succeeded)
             {
                 Log(">> " + selectObject_2.ErrorMessage);
                 return;
@@ -810,7 +810,7 @@ public sealed partial class MainForm : Form
                                              "default",
                                              "Table",
                                              "{}");
-        if (!selectObject.HasError)
+        if (!selectObject.Succeeded)
         {
             Log(">> " + selectObject.ErrorMessage);
             return;
@@ -867,7 +867,7 @@ public sealed partial class MainForm : Form
                                              "default",
                                              "Table",
                                              "{}");
-        if (!selectObject.HasError)
+        if (!selectObject.Succeeded)
         {
             Log("An error occured while getting the client information:" + selectObject.ErrorMessage);
             return;
@@ -977,7 +977,7 @@ public sealed partial class MainForm : Form
         else
         {
             selectObject = PosForm.PostQuery(Ds, "SELECT @@SERVERNAME AS server_name, @@VERSION AS server_version", false, cs_DbConnectionString, tableName, "{}");
-            if (!selectObject.HasError)
+            if (!selectObject.Succeeded)
             {
                 Log("An error occured while running the query:" + selectObject.ErrorMessage);
                 return;

@@ -31,10 +31,9 @@ public sealed class PosForm : Form
 	public sealed class ExecuteResult
 	{
 		/// <summary>
-		/// True when the call went through: every caller reads !HasError as the failure and then
-		/// shows ErrorMessage.
+		/// True when the call went through; otherwise ErrorMessage says why.
 		/// </summary>
-		public bool HasError;
+		public bool Succeeded;
 		public string ErrorMessage = string.Empty;
 	}
 
@@ -214,7 +213,7 @@ public sealed class PosForm : Form
 				table.TableName = tableName;
 				dataSet.Tables.Add(table);
 			}
-			result.HasError = true;
+			result.Succeeded = true;
 		}
 		catch (Exception ex)
 		{

@@ -143,7 +143,7 @@ public sealed class VendorEditForm : Form
 
 		//Get banks
 		PosForm.ExecuteResult result = PosForm.SendData(dataSet, "banks", false, "default", bankTable, "fn_get_cities");
-		if (!result.HasError)
+		if (!result.Succeeded)
 		{
 			// Setting DialogResult on a modal form closes it once this handler returns.
 			DialogResult = DialogResult.Cancel;
@@ -163,7 +163,7 @@ public sealed class VendorEditForm : Form
 
 		//Get mcc code
 		result = PosForm.SendData(dataSet, "special_businesses", false, "default", businessTable, "fn_get_special_businesses");
-		if (!result.HasError)
+		if (!result.Succeeded)
 		{
 			DialogResult = DialogResult.Cancel;
 			MessageBox.Show(this, result.ErrorMessage);
@@ -179,7 +179,7 @@ public sealed class VendorEditForm : Form
 
 		//Get registration data
 		result = PosForm.SendData(dataSet, "v" + selectedVendorId.ToString(), false, "default", "fn_reg_vendor_get_data", "fn_reg_vendor_mc_slaves_get_data");
-		if (!result.HasError)
+		if (!result.Succeeded)
 		{
 			DialogResult = DialogResult.Cancel;
 			MessageBox.Show(this, result.ErrorMessage);
@@ -487,7 +487,7 @@ public sealed class VendorEditForm : Form
 
 		PosForm.ExecuteResult result = PosForm.SendData("v" + selectedVendorId.ToString(), "default", "fn_reg_vendor_update");
 
-		if (!result.HasError)
+		if (!result.Succeeded)
 		{
 			MessageBox.Show(result.ErrorMessage);
 			return false;
@@ -509,7 +509,7 @@ public sealed class VendorEditForm : Form
 
 			PosForm.ExecuteResult result = PosForm.SendData("fn_reg_vendor_account_insert", "default", "fn_reg_vendor_account_update");
 
-			if (!result.HasError)
+			if (!result.Succeeded)
 			{
 				MessageBox.Show(result.ErrorMessage);
 				return false;
@@ -526,7 +526,7 @@ public sealed class VendorEditForm : Form
 
 			PosForm.ExecuteResult addressResult = PosForm.SendData("fn_reg_vendor_account_insert", "default", "fn_reg_vendor_account_update");
 
-			if (!addressResult.HasError)
+			if (!addressResult.Succeeded)
 			{
 				MessageBox.Show(addressResult.ErrorMessage);
 				return false;
@@ -542,7 +542,7 @@ public sealed class VendorEditForm : Form
 
 			PosForm.ExecuteResult branchResult = PosForm.SendData("fn_reg_vendor_account_insert", "default", "fn_reg_vendor_account_update");
 
-			if (!branchResult.HasError)
+			if (!branchResult.Succeeded)
 			{
 				MessageBox.Show(branchResult.ErrorMessage);
 				return false;
@@ -567,7 +567,7 @@ public sealed class VendorEditForm : Form
 
 		PosForm.ExecuteResult result = PosForm.SendData("v" + selectedVendorId.ToString(), "default", "fn_auth_vendor_update");
 
-		if (!result.HasError)
+		if (!result.Succeeded)
 		{
 			MessageBox.Show(result.ErrorMessage);
 			return false;
@@ -597,7 +597,7 @@ public sealed class VendorEditForm : Form
 			// Doubling single quotes keeps the tax code inside its quoted literal, e.g. O'Ha
 			// becomes O''Ha.
 			PosForm.ExecuteResult result = PosForm.SendData(dataSet, "new_reg_vendor", false, "default", "fn_next_number", "fn_reg_vendor_get_data('" + txtTaxCode.Text.Trim().Replace("'", "''") + "')");
-			if (!result.HasError)
+			if (!result.Succeeded)
 			{
 				MessageBox.Show(result.ErrorMessage);
 				return;
@@ -677,12 +677,12 @@ public sealed class VendorEditForm : Form
 
 	/// <summary>
 	/// Sends fn_auth_vendor_update for this vendor; returns false after showing the message when
-	/// the check on HasError fails.
+	/// the call does not succeed.
 	/// </summary>
 	bool RequestActivation() //Request activation
 	{
 		PosForm.ExecuteResult result = PosForm.SendData("v" + selectedVendorId.ToString(), "default", "fn_auth_vendor_update");
-		if (!result.HasError)
+		if (!result.Succeeded)
 		{
 			MessageBox.Show(result.ErrorMessage);
 			return false;

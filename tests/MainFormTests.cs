@@ -64,7 +64,7 @@ public class MainFormTests
         PosForm.ExecuteResult result = PosForm.PostQuery(new DataSet(), "get_client_info", false, "default", "Table", "{}");
         PosForm.GenericPropertyMethod(null);
 
-        Assert.False(result.HasError);
+        Assert.False(result.Succeeded);
         Assert.Equal("You are not signed in", result.ErrorMessage);
     }
 
