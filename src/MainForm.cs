@@ -615,7 +615,7 @@ public sealed partial class MainForm : Form
             // values are added only at creation, so repeated runs do not duplicate them.
             if (PosForm.GetClient() == null)
             {
-                PosForm.GenericPropertyMethod(new HttpClient(new HttpClientHandler()
+                PosForm.SetClient(new HttpClient(new HttpClientHandler()
                 {
                     AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate
                 }));
@@ -711,7 +711,7 @@ public sealed partial class MainForm : Form
         }
 
         // The file is checked for existence on the server before it is prepared and downloaded.
-        var fileObject = PosForm.GamekitTokenAccess("get_file_system_info/" + datafolder + testfilename);
+        var fileObject = PosForm.GetFileSystemInfo("get_file_system_info/" + datafolder + testfilename);
         if (!fileObject.is_succeeded)
         {
             Log(">> " + testfilename + " error:" + fileObject.msg);

@@ -132,7 +132,7 @@ public sealed class PosForm : Form
 		return client;
 	}
 
-	public static void GenericPropertyMethod(HttpClient value)
+	public static void SetClient(HttpClient value)
 	{
 		client = value;
 	}
@@ -249,7 +249,7 @@ public sealed class PosForm : Form
 		return Status(path, new { cache = cacheName });
 	}
 
-	public static StatusResult GamekitTokenAccess(string path)
+	public static StatusResult GetFileSystemInfo(string path)
 	{
 		return Status(path, new { });
 	}

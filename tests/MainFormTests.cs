@@ -60,9 +60,9 @@ public class MainFormTests
 
         HttpClient stranger = new HttpClient();
         stranger.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Token", "not-a-session");
-        PosForm.GenericPropertyMethod(stranger);
+        PosForm.SetClient(stranger);
         PosForm.ExecuteResult result = PosForm.PostQuery(new DataSet(), "get_client_info", false, "default", "Table", "{}");
-        PosForm.GenericPropertyMethod(null);
+        PosForm.SetClient(null);
 
         Assert.False(result.Succeeded);
         Assert.Equal("You are not signed in", result.ErrorMessage);
