@@ -18,34 +18,34 @@ public sealed partial class MainForm : Form
 {
     public int downloadedId = -1;
     public string logFileName = "g_ModuleQuaranixBaggageCompensation";
-    private string ref_EntityAssetID = string.Empty;
+    private string caseReference = string.Empty;
     private string token = string.Empty;
 
     /// <summary>
     /// Holds the server name parsed from the connection file, after local aliases are rewritten.
     /// </summary>
-    private object cs_CommunicationMethod = string.Empty;
-    private string cs_DbConnectionString = string.Empty;
+    private object cs_ServerName = string.Empty;
+    private string cs_DatabaseName = string.Empty;
     /// <summary>
     /// Starts as Online, so the test query goes through PostQuery unless ParseConnectionString sets
     /// Local or LAN.
     /// </summary>
-    private PosForm.ConnectionType LogStatus = PosForm.ConnectionType.Online;
+    private PosForm.ConnectionType connectionType = PosForm.ConnectionType.Online;
 
     public MainForm()
     {
         InitializeComponent();
-        if (ContextCache.Count == 0)
+        if (NullValues.Count == 0)
         {
-            ContextCache.Add(DBNull.Value);
-            ContextCache.Add(null);
+            NullValues.Add(DBNull.Value);
+            NullValues.Add(null);
         }
     }
     /// <summary>
     /// Static and shared by every MainForm. The constructor fills it once with DBNull.Value and
     /// null, and Contains against it marks a field as missing.
     /// </summary>
-    static List<object> ContextCache = new List<object>();
+    static List<object> NullValues = new List<object>();
 
     private void MainForm_Load(object sender, EventArgs e)
     {
@@ -507,12 +507,12 @@ public sealed partial class MainForm : Form
             title = Row["v_your_client_desc_en"].ToString();
             testfilename = Row["cs_testfilename"].ToString();
             // A DBNull or null field leaves the default in place.
-            if (!ContextCache.Contains(Row["last_queue_date"]))
+            if (!NullValues.Contains(Row["last_queue_date"]))
             {
                 downloadpath = string.Format("{0:dd/MM/yyyy}", Row["last_queue_date"]);
             }
             true_false = false;
-            if (!ContextCache.Contains(Row["cs_previous_item"]))
+            if (!NullValues.Contains(Row["cs_previous_item"]))
             {
                 true_false = Convert.ToBoolean(Row["cs_previous_item"]);
             }
@@ -529,15 +529,15 @@ public sealed partial class MainForm : Form
                 object ddd = null;
                 asd = Row_2["v_your_client_desc_en"].ToString();
                 ssd = Row_2["cs_testfilename"].ToString();
-                if (!ContextCache.Contains(Row_2["creation_date"]))
+                if (!NullValues.Contains(Row_2["creation_date"]))
                 {
                     ff = Convert.ToDateTime(Row_2["creation_date"]);
                 }
-                if (!ContextCache.Contains(Row_2["last_queue_date"]))
+                if (!NullValues.Contains(Row_2["last_queue_date"]))
                 {
                     ddd = Convert.ToDateTime(Row_2["last_queue_date"]);
                 }
-                if (!ContextCache.Contains(Row_2["cs_previous_item"]))
+                if (!NullValues.Contains(Row_2["cs_previous_item"]))
                 {
                     testfilename_2 = Row_2["cs_previous_item"].ToString();
                 }
@@ -840,7 +840,7 @@ public sealed partial class MainForm : Form
         InputDialog aux = new InputDialog();
         if (aux.ShowDialog() == DialogResult.OK)
         {
-            ref_EntityAssetID = aux.InputBox.Text.Trim();
+            caseReference = aux.InputBox.Text.Trim();
             aux.Dispose();
         }
         else
@@ -857,10 +857,10 @@ public sealed partial class MainForm : Form
     /// </summary>
     private void ListCasesBackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
     {
-        Log("Case reference:" + ref_EntityAssetID);
+        Log("Case reference:" + caseReference);
         DataSet Ds = new DataSet();
         // The reference is passed where the other workers pass the token.
-        PosForm.UpdateProgressInfo("Searching...", "Getting client information", 50, ref_EntityAssetID);
+        PosForm.UpdateProgressInfo("Searching...", "Getting client information", 50, caseReference);
         var selectObject = PosForm.PostQuery(Ds,
                                              "get_cases",
                                              false,
@@ -943,7 +943,7 @@ public sealed partial class MainForm : Form
         Ds = new DataSet();
         // Both branches fill this table name, and the rows are read back from it below.
         tableName = "Connection";
-        if (LogStatus != PosForm.ConnectionType.Online)
+        if (connectionType != PosForm.ConnectionType.Online)
         {
             // Local and LAN go straight to SQL Server with a connection string built from the file
             // text. Online sends the same query through PostQuery, with the parsed database name
@@ -976,7 +976,7 @@ public sealed partial class MainForm : Form
         }
         else
         {
-            selectObject = PosForm.PostQuery(Ds, "SELECT @@SERVERNAME AS server_name, @@VERSION AS server_version", false, cs_DbConnectionString, tableName, "{}");
+            selectObject = PosForm.PostQuery(Ds, "SELECT @@SERVERNAME AS server_name, @@VERSION AS server_version", false, cs_DatabaseName, tableName, "{}");
             if (!selectObject.Succeeded)
             {
                 Log("An error occured while running the query:" + selectObject.ErrorMessage);
@@ -998,7 +998,7 @@ public sealed partial class MainForm : Form
 
     /// <summary>
     /// Reads server and database names from "key=value;" text and stores them in
-    /// cs_CommunicationMethod and cs_DbConnectionString, and on success sets LogStatus. It returns
+    /// cs_ServerName and cs_DatabaseName, and on success sets connectionType. It returns
     /// an empty string on success, otherwise the reason. Keys are case-insensitive and the last
     /// occurrence wins. A value keeps only the text between the first and second '=', so
     /// "Server=a=b" yields "a".
@@ -1007,8 +1007,8 @@ public sealed partial class MainForm : Form
     {
         string[] pair;
         string result = string.Empty;
-        cs_CommunicationMethod = string.Empty;
-        cs_DbConnectionString = string.Empty;
+        cs_ServerName = string.Empty;
+        cs_DatabaseName = string.Empty;
         foreach (string part in text.Split(new char[] { ';' }))
         {
             pair = part.Split(new char[] { '=' });
@@ -1016,27 +1016,27 @@ public sealed partial class MainForm : Form
             {
                 if (pair[0].ToLower().Trim() == "server" || pair[0].ToLower().Trim() == "data source")
                 {
-                    cs_CommunicationMethod = pair[1].Trim();
+                    cs_ServerName = pair[1].Trim();
                 }
             }
             if (pair.Length > 1)
             {
                 if (pair[0].ToLower().Trim() == "database" || pair[0].ToLower().Trim() == "initial catalog")
                 {
-                    cs_DbConnectionString = pair[1].Trim();
+                    cs_DatabaseName = pair[1].Trim();
                 }
             }
         }
-        // cs_CommunicationMethod is typed object so it can be compared with DBNull.Value here. It
+        // cs_ServerName is typed object so it can be compared with DBNull.Value here. It
         // is emptied above, so the server check fails unless this file supplies "server" or
         // "data source".
-        if (cs_CommunicationMethod != (object)DBNull.Value && cs_CommunicationMethod.ToString() == string.Empty)
+        if (cs_ServerName != DBNull.Value && cs_ServerName.ToString() == string.Empty)
         {
             result = "The connection file does not specify a server";
         }
         // This check runs after the server check, so when both keys are missing the database
         // message is the one returned.
-        if (cs_DbConnectionString == string.Empty)
+        if (cs_DatabaseName == string.Empty)
         {
             result = "The connection file does not specify a database";
         }
@@ -1045,16 +1045,16 @@ public sealed partial class MainForm : Form
             // Local aliases are rewritten to ".", so "(local)\INST", "<this computer name>\INST"
             // and "<this machine's IPv4>\INST" all become ".\INST". The classification below can
             // then test for a single form. Contains and Replace are case-sensitive here.
-            if (cs_CommunicationMethod.ToString().Contains("(local)"))
+            if (cs_ServerName.ToString().Contains("(local)"))
             {
-                cs_CommunicationMethod = cs_CommunicationMethod.ToString().Replace("(local)", ".");
+                cs_ServerName = cs_ServerName.ToString().Replace("(local)", ".");
             }
-            if (cs_CommunicationMethod.ToString().Trim() != "." && !cs_CommunicationMethod.ToString().Trim().StartsWith(".\\"))
+            if (cs_ServerName.ToString().Trim() != "." && !cs_ServerName.ToString().Trim().StartsWith(".\\"))
             {
                 string computerName = SystemInformation.ComputerName.Trim();
-                if (cs_CommunicationMethod.ToString().Contains(computerName))
+                if (cs_ServerName.ToString().Contains(computerName))
                 {
-                    cs_CommunicationMethod = cs_CommunicationMethod.ToString().Replace(computerName, ".");
+                    cs_ServerName = cs_ServerName.ToString().Replace(computerName, ".");
                 }
                 else
                 {
@@ -1067,9 +1067,9 @@ public sealed partial class MainForm : Form
                         // server name stays as it was.
                         socket.Connect("203.0.113.1", 65530);
                         string localAddress = (socket.LocalEndPoint as IPEndPoint).Address.ToString();
-                        if (cs_CommunicationMethod.ToString().Contains(localAddress.Trim()))
+                        if (cs_ServerName.ToString().Contains(localAddress.Trim()))
                         {
-                            cs_CommunicationMethod = cs_CommunicationMethod.ToString().Replace(localAddress.Trim(), ".");
+                            cs_ServerName = cs_ServerName.ToString().Replace(localAddress.Trim(), ".");
                         }
                     }
                     catch
@@ -1081,23 +1081,23 @@ public sealed partial class MainForm : Form
                     }
                 }
             }
-            // These three checks run in order, and a later match overwrites LogStatus. The Local
+            // These three checks run in order, and a later match overwrites connectionType. The Local
             // test comes after the Online test, so a "." server ends as Local. Any other server
             // is on the LAN, whatever an earlier file set.
-            LogStatus = PosForm.ConnectionType.LAN;
-            if (cs_CommunicationMethod.ToString().Trim() == "online" || cs_CommunicationMethod.ToString().Trim() == "cloud" || cs_CommunicationMethod.ToString().Trim() == "api" || cs_CommunicationMethod.ToString().Trim().Contains("http"))
+            connectionType = PosForm.ConnectionType.LAN;
+            if (cs_ServerName.ToString().Trim() == "online" || cs_ServerName.ToString().Trim() == "cloud" || cs_ServerName.ToString().Trim() == "api" || cs_ServerName.ToString().Trim().Contains("http"))
             {
-                LogStatus = PosForm.ConnectionType.Online;
+                connectionType = PosForm.ConnectionType.Online;
                 Log("Connection type: Online");
             }
-            if (cs_CommunicationMethod.ToString().Trim() == "." || cs_CommunicationMethod.ToString().Trim().StartsWith(".\\") || cs_CommunicationMethod.ToString().Trim().Contains("(local)"))
+            if (cs_ServerName.ToString().Trim() == "." || cs_ServerName.ToString().Trim().StartsWith(".\\") || cs_ServerName.ToString().Trim().Contains("(local)"))
             {
-                LogStatus = PosForm.ConnectionType.Local;
+                connectionType = PosForm.ConnectionType.Local;
                 Log("Connection type: Local");
             }
-            if (LogStatus != PosForm.ConnectionType.Online && !(cs_CommunicationMethod.ToString().Trim() == ".") && !cs_CommunicationMethod.ToString().Trim().StartsWith(".\\") && !cs_CommunicationMethod.ToString().Trim().Contains("(local)"))
+            if (connectionType != PosForm.ConnectionType.Online && !(cs_ServerName.ToString().Trim() == ".") && !cs_ServerName.ToString().Trim().StartsWith(".\\") && !cs_ServerName.ToString().Trim().Contains("(local)"))
             {
-                LogStatus = PosForm.ConnectionType.LAN;
+                connectionType = PosForm.ConnectionType.LAN;
                 Log("Connection type: LAN");
             }
         }

@@ -45,7 +45,7 @@ public sealed class PosForm : Form
 	}
 
 	/// <summary>
-	/// The values that count as missing, the same list as MainForm.ContextCache.
+	/// The values that count as missing, the same list as MainForm.NullValues.
 	/// </summary>
 	public static List<object> placeholders = new List<object> { DBNull.Value, null };
 

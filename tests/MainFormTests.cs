@@ -165,9 +165,9 @@ public class MainFormTests
     public void PayableCasesLogsOneLinePerCase()
     {
         MainForm main = OpenMainForm();
-        Assert.Contains("No cases were found for this reference", RunWorker(main, "ListCasesBackgroundWorker_DoWork", "ref_EntityAssetID", "R0"));
+        Assert.Contains("No cases were found for this reference", RunWorker(main, "ListCasesBackgroundWorker_DoWork", "caseReference", "R0"));
 
-        string log = RunWorker(main, "ListCasesBackgroundWorker_DoWork", "ref_EntityAssetID", "R1");
+        string log = RunWorker(main, "ListCasesBackgroundWorker_DoWork", "caseReference", "R1");
 
         Assert.Contains("Case: K1 - Status: Payable - Client Ref: 0001 - Date: 02/01/2026\n", log);
         Assert.Contains("Case: K2 - Status: Open - Client Ref: 0002 - Date: \n", log);
