@@ -135,16 +135,16 @@ public sealed partial class MainForm : Form
         Log("Analysing Requests...");
         string localtestfoldername;
         DataSet Ds;
-        SelectionDialog As;
-        string Address;
-        string[] comma;
+        SelectionDialog clientDialog;
+        string archivePath;
+        string[] pair;
         DataRow Row;
-        DateTime args;
+        DateTime sinceDate;
         // Stays -1 when no client id is read, which makes the archive name "\Updates-1.zip".
-        int args_2 = -1;
+        int clientId = -1;
         // Defaults to now when no last_queue_date is available. It also dates the output file
         // name.
-        args = DateTime.Now;
+        sinceDate = DateTime.Now;
         Ds = new DataSet();
         PosForm.UpdateProgressInfo("Loading...", "Getting client information", 50, token);
 
@@ -172,79 +172,79 @@ public sealed partial class MainForm : Form
             // Values listed in PosForm.placeholders count as missing and leave the default in
             // place.
             if (!PosForm.placeholders.Contains(Row["ref_your_client_id"]))
-                args_2 = Convert.ToInt32(Row["ref_your_client_id"]);
+                clientId = Convert.ToInt32(Row["ref_your_client_id"]);
 
             if (!PosForm.placeholders.Contains(Row["last_queue_date"]))
-                args = Convert.ToDateTime(Row["last_queue_date"]);
+                sinceDate = Convert.ToDateTime(Row["last_queue_date"]);
         }
 
         if (Ds.Tables["Table"].Rows.Count > 1)
         {
             // With several clients the user picks one. Each list item carries the id and dates as
             // " - "-separated "Label: value" parts.
-            As = new SelectionDialog();
-            As.Text = "Select client to run status";
+            clientDialog = new SelectionDialog();
+            clientDialog.Text = "Select client to run status";
             foreach (DataRow Row_2 in Ds.Tables["Table"].Rows)
             {
-                string asd = string.Empty;
-                string ssd = string.Empty;
-                object ff = null;
-                object ddd = null;
+                string clientIdText = string.Empty;
+                string clientName = string.Empty;
+                object startDate = null;
+                object lastQueueDate = null;
                 if (!PosForm.placeholders.Contains(Row_2["ref_your_client_id"]))
-                    asd = Row_2["ref_your_client_id"].ToString();
+                    clientIdText = Row_2["ref_your_client_id"].ToString();
 
                 if (!PosForm.placeholders.Contains(Row_2["v_your_client_desc_en"]))
-                    ssd = Row_2["v_your_client_desc_en"].ToString();
+                    clientName = Row_2["v_your_client_desc_en"].ToString();
 
                 if (!PosForm.placeholders.Contains(Row_2["creation_date"]))
-                    ff = Convert.ToDateTime(Row_2["creation_date"]);
+                    startDate = Convert.ToDateTime(Row_2["creation_date"]);
 
                 if (!PosForm.placeholders.Contains(Row_2["last_queue_date"]))
-                    ddd = Convert.ToDateTime(Row_2["last_queue_date"]);
+                    lastQueueDate = Convert.ToDateTime(Row_2["last_queue_date"]);
 
-                As.itemListBox.Items.Add("Client ID: " + asd + " - Client Name: " + ssd + " - Start Date:" + string.Format("{0:dd/MM/yyyy}", ff) + " - Since: " + string.Format("{0:dd/MM/yyyy}", ddd));
+                clientDialog.itemListBox.Items.Add("Client ID: " + clientIdText + " - Client Name: " + clientName + " - Start Date:" + string.Format("{0:dd/MM/yyyy}", startDate) + " - Since: " + string.Format("{0:dd/MM/yyyy}", lastQueueDate));
             }
-            if (As.ShowDialog() == DialogResult.OK)
+            if (clientDialog.ShowDialog() == DialogResult.OK)
             {
-                string[] fd = As.itemListBox.SelectedItem.ToString().Split(new string[] { " - " }, StringSplitOptions.None);
-                As.Dispose();
-                foreach (string Str2 in fd)
+                string[] parts = clientDialog.itemListBox.SelectedItem.ToString().Split(new string[] { " - " }, StringSplitOptions.None);
+                clientDialog.Dispose();
+                foreach (string part in parts)
                 {
-                    comma = Str2.Trim().Split(new char[] { ':' }, 2);
-                    if (comma[0].Trim() == "Client ID")
-                        args_2 = Convert.ToInt32(comma[1].Trim());
+                    pair = part.Trim().Split(new char[] { ':' }, 2);
+                    if (pair[0].Trim() == "Client ID")
+                        clientId = Convert.ToInt32(pair[1].Trim());
 
-                    if (comma[0].Trim() == "Since")
+                    if (pair[0].Trim() == "Since")
                     {
-                        string[] astring = comma[1].Trim().Split(new char[] { '/' });
-                        args = new DateTime(Convert.ToInt32(astring[2]), Convert.ToInt32(astring[1]), Convert.ToInt32(astring[0]));
+                        string[] dateParts = pair[1].Trim().Split(new char[] { '/' });
+                        sinceDate = new DateTime(Convert.ToInt32(dateParts[2]), Convert.ToInt32(dateParts[1]), Convert.ToInt32(dateParts[0]));
                     }
                 }
             }
             else
             {
-                As.Dispose();
+                clientDialog.Dispose();
                 Log("Cancelled by user");
                 return;
             }
         }
 
-        Log(">> " + args_2.ToString() + " Since: " + string.Format("{0:d}", args) + " Path: ");
+        Log(">> " + clientId.ToString() + " Since: " + string.Format("{0:d}", sinceDate) + " Path: ");
         Log("Requesting status...");
 
         // The same name is used for the server path, the cache path and the local file.
-        string js = "\\Updates" + args_2.ToString() + ".zip";
-        PosForm.StatusResult prepareObject = PosForm.PrepareHttpFile("updates/" + token + "/" + js, "_CACHE_/" + js);
+        string archiveName = "\\Updates" + clientId.ToString() + ".zip";
+        PosForm.StatusResult prepareObject = PosForm.PrepareHttpFile("updates/" + token + "/" + archiveName, "_CACHE_/" + archiveName);
         if (!prepareObject.is_succeeded)
         {
-            Log(">> " + js + " error:" + prepareObject.msg);
+            Log(">> " + archiveName + " error:" + prepareObject.msg);
             return;
         }
 
-        Address = Application.StartupPath + "\\" + js;
+        archivePath = Application.StartupPath + "\\" + archiveName;
         string downloadError = PosForm.GetHttpFile("get_file_content/",
-                                                   js,
-                                                   Address,
+                                                   archiveName,
+                                                   archivePath,
                                                    progressBar,
                                                    progressLabel);
 
@@ -255,7 +255,7 @@ public sealed partial class MainForm : Form
         }
 
         Log("File downloaded");
-        if (!File.Exists(Address))
+        if (!File.Exists(archivePath))
         {
             Log("Error while reading file");
             return;
@@ -263,10 +263,10 @@ public sealed partial class MainForm : Form
 
         // Extraction goes to a folder named after the archive, e.g. "<startup>\Updates12.zip"
         // extracts into "<startup>\Updates12".
-        localtestfoldername = Path.GetDirectoryName(Address) + "\\" + Path.GetFileNameWithoutExtension(Address);
+        localtestfoldername = Path.GetDirectoryName(archivePath) + "\\" + Path.GetFileNameWithoutExtension(archivePath);
         try
         {
-            Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(Address);
+            Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(archivePath);
             try
             {
                 foreach (Ionic.Zip.ZipEntry entry in zip)
@@ -297,12 +297,12 @@ public sealed partial class MainForm : Form
             return;
         }
 
-        DataTable dt2 = new DataTable();
+        DataTable statusTable = new DataTable();
         try
         {
             // DataTable.ReadXml infers no schema, so updated.xml must carry an inline schema or
             // this throws.
-            dt2.ReadXml(localtestfoldername + "\\updated.xml");
+            statusTable.ReadXml(localtestfoldername + "\\updated.xml");
         }
         catch (Exception ex)
         {
@@ -313,9 +313,9 @@ public sealed partial class MainForm : Form
         Log("Finished Analysing");
         // Named day, month, year with no separators plus "_Cases.xlsx". A second run with the same
         // date writes to the same file.
-        string filename = Application.StartupPath + "\\" + string.Format("{0:ddMMyyyy}", args) + "_Cases.xlsx";
-        string cv = WriteInExcel(dt2, filename);
-        if (cv == string.Empty)
+        string filename = Application.StartupPath + "\\" + string.Format("{0:ddMMyyyy}", sinceDate) + "_Cases.xlsx";
+        string excelError = WriteInExcel(statusTable, filename);
+        if (excelError == string.Empty)
         {
             Log("Generating Excel testfile");
             Log("Done: Your file is ready at \\" + Path.GetFileName(filename) + " in your program folder");
@@ -323,7 +323,7 @@ public sealed partial class MainForm : Form
         }
         else
         {
-            Log("Failed to create file" + cv);
+            Log("Failed to create file" + excelError);
         }
     }
     private void GenericBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
