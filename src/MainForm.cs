@@ -337,17 +337,17 @@ public sealed partial class MainForm : Form
     /// </summary>
     private string WriteInExcel(DataTable dt, string file)
     {
-        Excel.Application obj = null;
+        Excel.Application excelApp = null;
         try
         {
-            obj = new Excel.Application();
-            Excel.Workbook res = obj.Application.Workbooks.Add(Type.Missing);
-            obj.Visible = false;
+            excelApp = new Excel.Application();
+            Excel.Workbook workbook = excelApp.Application.Workbooks.Add(Type.Missing);
+            excelApp.Visible = false;
             // With alerts off, Excel shows no prompts, such as the overwrite question on SaveAs,
             // that would block the hidden instance.
-            obj.DisplayAlerts = false;
-            Excel.Worksheet g = ((Excel.Worksheet)(res.ActiveSheet));
-            g.Name = dt.TableName;
+            excelApp.DisplayAlerts = false;
+            Excel.Worksheet worksheet = ((Excel.Worksheet)(workbook.ActiveSheet));
+            worksheet.Name = dt.TableName;
             // The bar is reused: first it counts columns, then it is reset to count rows, one step
             // each.
             progressBar.Maximum = dt.Columns.Count;
@@ -357,51 +357,51 @@ public sealed partial class MainForm : Form
             {
                 progressBar.PerformStep();
                 progressLabel.Text = "Progress: " + i.ToString() + "/" + progressBar.Maximum.ToString() + "%";
-                string c = dt.Columns[i - 1].ColumnName;
-                string ex = string.Empty;
+                string columnName = dt.Columns[i - 1].ColumnName;
+                string header = string.Empty;
                 // Known column names get display headers. Any other column keeps its raw name.
-                if (c == "wrs_loss_card")
+                if (columnName == "wrs_loss_card")
                 {
-                    ex = "Wrs-Loss Card";
+                    header = "Wrs-Loss Card";
                 }
-                if (c == "wrs_act_no")
+                if (columnName == "wrs_act_no")
                 {
-                    ex = "WRS/ACT No";
+                    header = "WRS/ACT No";
                 }
-                if (c == "pir_ref")
+                if (columnName == "pir_ref")
                 {
-                    ex = "PIR Ref";
+                    header = "PIR Ref";
                 }
-                if (c == "client_ref")
+                if (columnName == "client_ref")
                 {
-                    ex = "Client Ref";
+                    header = "Client Ref";
                 }
-                if (c == "pax_ref")
+                if (columnName == "pax_ref")
                 {
-                    ex = "Pax Ref";
+                    header = "Pax Ref";
                 }
-                if (c == "rel_case")
+                if (columnName == "rel_case")
                 {
-                    ex = "REL Case";
+                    header = "REL Case";
                 }
-                if (c == "ca_wh_ts_last_action")
+                if (columnName == "ca_wh_ts_last_action")
                 {
-                    ex = "CA WH TS Last Action";
+                    header = "CA WH TS Last Action";
                 }
-                if (c == "date_last_contacted")
+                if (columnName == "date_last_contacted")
                 {
-                    ex = "Date last contacted";
+                    header = "Date last contacted";
                 }
-                if (ex == string.Empty)
+                if (header == string.Empty)
                 {
-                    ex = c;
+                    header = columnName;
                 }
-                g.Cells[1, i] = ex;
+                worksheet.Cells[1, i] = header;
             }
 
             progressBar.Maximum = dt.Rows.Count;
             progressBar.Value = 0;
-            string u;
+            string cellText;
 
             for (int j = 0; j < dt.Rows.Count; j++)
             {
@@ -409,28 +409,28 @@ public sealed partial class MainForm : Form
                 progressLabel.Text = "Progress: " + j.ToString() + "/" + progressBar.Maximum.ToString() + "%";
                 for (int y = 0; y < dt.Columns.Count; y++)
                 {
-                    u = dt.Rows[j].ItemArray[y].ToString();
+                    cellText = dt.Rows[j].ItemArray[y].ToString();
                     // A leading apostrophe makes Excel store the value as text. Reference numbers
                     // then keep leading zeros and are not turned into numbers or scientific
                     // notation. The apostrophe itself is not shown in the cell.
                     if (dt.Columns[y].ColumnName == "wrs_loss_card" || dt.Columns[y].ColumnName == "wrs_act_no" || dt.Columns[y].ColumnName == "pir_ref" || dt.Columns[y].ColumnName == "client_ref")
                     {
-                        u = "'" + u;
+                        cellText = "'" + cellText;
                     }
-                    g.Cells[j + 2, y + 1] = u;
+                    worksheet.Cells[j + 2, y + 1] = cellText;
                 }
             }
-            res.SaveAs(file, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Excel.XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
-            res.Close(true, Type.Missing, Type.Missing);
-            obj.Quit();
-            Marshal.ReleaseComObject(g);
-            Marshal.ReleaseComObject(res);
-            Marshal.ReleaseComObject(obj);
+            workbook.SaveAs(file, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Excel.XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+            workbook.Close(true, Type.Missing, Type.Missing);
+            excelApp.Quit();
+            Marshal.ReleaseComObject(worksheet);
+            Marshal.ReleaseComObject(workbook);
+            Marshal.ReleaseComObject(excelApp);
         }
         catch (Exception e)
         {
-            if (obj != null)
-                obj.Quit();
+            if (excelApp != null)
+                excelApp.Quit();
             return e.Message;
         }
         return string.Empty;
