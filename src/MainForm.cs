@@ -469,18 +469,18 @@ public sealed partial class MainForm : Form
         string datafolder;
         string testfilename;
         DataSet Ds_2;
-        string[] comma;
-        string example;
+        string[] pair;
+        string responseText;
         DataRow Row;
-        bool true_false;
-        SelectionDialog As;
+        bool usePrevious;
+        SelectionDialog clientDialog;
         string title = string.Empty;
-        true_false = false;
+        usePrevious = false;
         testfilename = string.Empty;
         HttpResponseMessage Response;
         ApiResponse return_object;
-        string downloadpath = string.Empty;
-        bool ret_min = false;
+        string since = string.Empty;
+        bool isPrevious = false;
         Ds_2 = new DataSet();
         Log("Login token:" + token);
         Log("Analysing Requests...");
@@ -509,77 +509,77 @@ public sealed partial class MainForm : Form
             // A DBNull or null field leaves the default in place.
             if (!NullValues.Contains(Row["last_queue_date"]))
             {
-                downloadpath = string.Format("{0:dd/MM/yyyy}", Row["last_queue_date"]);
+                since = string.Format("{0:dd/MM/yyyy}", Row["last_queue_date"]);
             }
-            true_false = false;
+            usePrevious = false;
             if (!NullValues.Contains(Row["cs_previous_item"]))
             {
-                true_false = Convert.ToBoolean(Row["cs_previous_item"]);
+                usePrevious = Convert.ToBoolean(Row["cs_previous_item"]);
             }
         }
         else
         {
-            As = new SelectionDialog();
+            clientDialog = new SelectionDialog();
             foreach (DataRow Row_2 in Ds_2.Tables["Table"].Rows)
             {
-                string asd = string.Empty;
-                string ssd = string.Empty;
-                string testfilename_2 = string.Empty;
-                object ff = null;
-                object ddd = null;
-                asd = Row_2["v_your_client_desc_en"].ToString();
-                ssd = Row_2["cs_testfilename"].ToString();
+                string clientName = string.Empty;
+                string fileName = string.Empty;
+                string usePreviousText = string.Empty;
+                object startDate = null;
+                object lastQueueDate = null;
+                clientName = Row_2["v_your_client_desc_en"].ToString();
+                fileName = Row_2["cs_testfilename"].ToString();
                 if (!NullValues.Contains(Row_2["creation_date"]))
                 {
-                    ff = Convert.ToDateTime(Row_2["creation_date"]);
+                    startDate = Convert.ToDateTime(Row_2["creation_date"]);
                 }
                 if (!NullValues.Contains(Row_2["last_queue_date"]))
                 {
-                    ddd = Convert.ToDateTime(Row_2["last_queue_date"]);
+                    lastQueueDate = Convert.ToDateTime(Row_2["last_queue_date"]);
                 }
                 if (!NullValues.Contains(Row_2["cs_previous_item"]))
                 {
-                    testfilename_2 = Row_2["cs_previous_item"].ToString();
+                    usePreviousText = Row_2["cs_previous_item"].ToString();
                 }
-                As.itemListBox.Items.Add("Client Name: " + asd + " - Test file name: " + ssd + " - Start Date:" + string.Format("{0:dd/MM/yyyy}", ff) + " - Since: " + string.Format("{0:dd/MM/yyyy}", ddd) + " - Use Previous: " + testfilename_2);
+                clientDialog.itemListBox.Items.Add("Client Name: " + clientName + " - Test file name: " + fileName + " - Start Date:" + string.Format("{0:dd/MM/yyyy}", startDate) + " - Since: " + string.Format("{0:dd/MM/yyyy}", lastQueueDate) + " - Use Previous: " + usePreviousText);
             }
-            if (As.ShowDialog() == DialogResult.OK)
+            if (clientDialog.ShowDialog() == DialogResult.OK)
             {
-                string[] fd = As.itemListBox.SelectedItem.ToString().Split(new string[] { " - " }, StringSplitOptions.None);
+                string[] parts = clientDialog.itemListBox.SelectedItem.ToString().Split(new string[] { " - " }, StringSplitOptions.None);
                 // The items were added in row order, so the chosen item's index is its row.
-                Row = Ds_2.Tables["Table"].Rows[As.itemListBox.SelectedIndex];
-                As.Dispose();
-                foreach (string Str2 in fd)
+                Row = Ds_2.Tables["Table"].Rows[clientDialog.itemListBox.SelectedIndex];
+                clientDialog.Dispose();
+                foreach (string part in parts)
                 {
-                    comma = Str2.Trim().Split(new char[] { ':' }, 2);
-                    if (comma[0].Trim() == "Client Name")
+                    pair = part.Trim().Split(new char[] { ':' }, 2);
+                    if (pair[0].Trim() == "Client Name")
                     {
-                        title = comma[1].Trim();
+                        title = pair[1].Trim();
                     }
-                    if (comma[0].Trim() == "Test file name")
+                    if (pair[0].Trim() == "Test file name")
                     {
-                        testfilename = comma[1].Trim();
+                        testfilename = pair[1].Trim();
                     }
-                    if (comma[0].Trim() == "Since")
+                    if (pair[0].Trim() == "Since")
                     {
-                        downloadpath = comma[1].Trim();
+                        since = pair[1].Trim();
                     }
-                    if (comma[0].Trim() == "Use Previous")
+                    if (pair[0].Trim() == "Use Previous")
                     {
-                        true_false = Convert.ToBoolean(comma[1].Trim());
+                        usePrevious = Convert.ToBoolean(pair[1].Trim());
                     }
                 }
             }
             else
             {
-                As.Dispose();
+                clientDialog.Dispose();
                 Log("Cancelled by user");
                 return;
             }
         }
         // When the previous-item flag is set, get_is_previous decides which marker trims the
         // returned path and which fixed folder is used.
-        if (true_false)
+        if (usePrevious)
         {
             var selectObject_2 = PosForm.PostQuery(Ds_2,
                                                    "get_is_previous",
@@ -594,7 +594,7 @@ public sealed partial class MainForm : Form
             }
             if (Ds_2.Tables["Table"].Rows.Count > 0)
             {
-                ret_min = Convert.ToBoolean(Ds_2.Tables["Table"].Rows[0][0]);
+                isPrevious = Convert.ToBoolean(Ds_2.Tables["Table"].Rows[0][0]);
             }
             else
             {
@@ -602,9 +602,9 @@ public sealed partial class MainForm : Form
                 return;
             }
         }
-        Log(">> " + string.Format("{0:dd/MM/yyyy}", downloadpath) + " - Processing Requests...");
+        Log(">> " + string.Format("{0:dd/MM/yyyy}", since) + " - Processing Requests...");
         datafolder = string.Empty;
-        if (true_false)
+        if (usePrevious)
         {
             if (PosForm.GetToken() == string.Empty)
             {
@@ -636,18 +636,18 @@ public sealed partial class MainForm : Form
             // 1.2 by default.
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             Response = PosForm.GetClient().PostAsync(PosForm.ServerRootUri() + "mail_merge_previous/", content).Result;
-            example = Response.Content.ReadAsStringAsync().Result;
+            responseText = Response.Content.ReadAsStringAsync().Result;
             string Reason = string.Empty;
             if (!Response.IsSuccessStatusCode)
             {
-                if (example.Trim() == string.Empty)
+                if (responseText.Trim() == string.Empty)
                 {
-                    example = Response.ToString();
+                    responseText = Response.ToString();
                 }
                 // The logged body is capped at 350 characters. An empty body is replaced by the
                 // response's ToString, which gives status and headers.
-                example = example.Substring(0, example.Length > 350 ? 350 : example.Length);
-                Reason = "The request returned an error of type " + (int)Response.StatusCode + ":" + example;
+                responseText = responseText.Substring(0, responseText.Length > 350 ? 350 : responseText.Length);
+                Reason = "The request returned an error of type " + (int)Response.StatusCode + ":" + responseText;
             }
 
             if (Reason != string.Empty)
@@ -656,7 +656,7 @@ public sealed partial class MainForm : Form
                 return;
             }
 
-            return_object = JsonConvert.DeserializeObject<ApiResponse>(example);
+            return_object = JsonConvert.DeserializeObject<ApiResponse>(responseText);
             if (return_object == null)
             {
                 Log("An error ocurred while getting download path. The request returned without an end-of-file decorator");
@@ -677,7 +677,7 @@ public sealed partial class MainForm : Form
                 {
                     datafolder = file.filepath;
                     datafolder = Path.GetDirectoryName(datafolder);
-                    if (ret_min)
+                    if (isPrevious)
                     {
                         // The absolute directory is cut down to the part from the marker onward,
                         // with a trailing backslash. For example "D:\x\Clients\A\f.csv" becomes
@@ -692,9 +692,9 @@ public sealed partial class MainForm : Form
                 }
             }
         }
-        else if (ret_min)
+        else if (isPrevious)
         {
-            // Without the previous-item flag the folder is fixed and built from the token. ret_min
+            // Without the previous-item flag the folder is fixed and built from the token. isPrevious
             // chooses between the two roots.
             datafolder = "\\Clients\\quaranix_refer/_Results" + token + "/";
         }
@@ -723,10 +723,10 @@ public sealed partial class MainForm : Form
             return;
         }
 
-        var selectObject_3 = PosForm.PrepareHttpFile("get_file_system_info/" + datafolder + testfilename, "_CACHE_/" + testfilename);
-        if (!selectObject_3.is_succeeded)
+        var prepareObject = PosForm.PrepareHttpFile("get_file_system_info/" + datafolder + testfilename, "_CACHE_/" + testfilename);
+        if (!prepareObject.is_succeeded)
         {
-            Log(">> " + testfilename + " error:" + selectObject_3.msg);
+            Log(">> " + testfilename + " error:" + prepareObject.msg);
             return;
         }
 
@@ -739,14 +739,14 @@ public sealed partial class MainForm : Form
             return;
         }
 
-        string Address = PosForm.GetHttpFile("get_file_content/",
+        string downloadError = PosForm.GetHttpFile("get_file_content/",
                                              testfilename,
                                              localFileName,
                                              progressBar,
                                              progressLabel);
-        if (Address != string.Empty)
+        if (downloadError != string.Empty)
         {
-            Log("An error ocurred while downloading a datafile:" + Address);
+            Log("An error ocurred while downloading a datafile:" + downloadError);
             return;
         }
         Log("The file:" + testfilename + " has been downloaded to the path specified under the test folder name in your program path");
