@@ -55,8 +55,8 @@ public sealed partial class DatabaseToolForm : Form
         // it is empty stops a second window from adding DBNull.Value and null again.
         if (NullValues.Count == 0)
         {
-            NullValues.Add((object)DBNull.Value);
-            NullValues.Add((object)null);
+            NullValues.Add(DBNull.Value);
+            NullValues.Add(null);
         }
     }
 

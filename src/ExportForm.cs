@@ -14,13 +14,13 @@ public sealed partial class ExportForm : Form
     {
         InitializeComponent();
 
-        // bItems is static and shared by every instance, so only the first instance built while
-        // the list is empty adds these two entries.
-        if (bItems.Count == 0)
+        // NullValues is static and shared by every instance, so only the first instance built
+        // while the list is empty adds these two entries.
+        if (NullValues.Count == 0)
         {
             // DBNull.Value and null go in as two separate entries, in this order.
-            bItems.Add(DBNull.Value);
-            bItems.Add(null);
+            NullValues.Add(DBNull.Value);
+            NullValues.Add(null);
         }
     }
 
@@ -32,30 +32,30 @@ public sealed partial class ExportForm : Form
     /// <summary>
     /// Fixed at 15 flags, so valid indexes are 0 through 14.
     /// </summary>
-    private bool[] navButtons = new bool[15];
+    private bool[] flags = new bool[15];
 
     string sqlInstanceName = string.Empty;
     string sqlConnectionString = string.Empty;
     /// <summary>
     /// Starts as DBNull.Value rather than null.
     /// </summary>
-    object itemIndex = DBNull.Value;
-    PosForm.ConnectionType funcParamObjects;
-    SqlConnection sqlGlobalConn;
-    private int NodeCountOnEnter;
+    object pendingValue = DBNull.Value;
+    PosForm.ConnectionType connectionType;
+    SqlConnection sqlConnection;
+    private int stepIndex;
     string sqlDatabaseName = string.Empty;
     string sqlUser = string.Empty;
     string sqlServerName = string.Empty;
 
-    static List<object> bItems = new List<object>();
+    static List<object> NullValues = new List<object>();
     private IContainer components;
-    private RichTextBox button3Area;
+    private RichTextBox richTextBox1;
     private BackgroundWorker bw3;
     private System.Windows.Forms.Timer uiTimer;
     private Label label13;
     private Label label14;
     private Button button1;
-    private TextBox button2Text;
+    private TextBox textBox1;
     private PictureBox NavBar1;
     private Label label1;
     private BackgroundWorker bwbtn0;
