@@ -468,7 +468,7 @@ public sealed partial class MainForm : Form
     {
         string datafolder;
         string testfilename;
-        DataSet Ds_2;
+        DataSet Ds;
         string[] pair;
         string responseText;
         DataRow Row;
@@ -481,11 +481,11 @@ public sealed partial class MainForm : Form
         ApiResponse return_object;
         string since = string.Empty;
         bool isPrevious = false;
-        Ds_2 = new DataSet();
+        Ds = new DataSet();
         Log("Login token:" + token);
         Log("Analysing Requests...");
         PosForm.UpdateProgressInfo("Loading...", "Getting client information", 50, token);
-        var selectObject = PosForm.PostQuery(Ds_2,
+        var selectObject = PosForm.PostQuery(Ds,
                                              "get_client_info",
                                              false,
                                              "default",
@@ -496,14 +496,14 @@ public sealed partial class MainForm : Form
             Log(">> " + selectObject.ErrorMessage);
             return;
         }
-        else if (Ds_2.Tables["Table"].Rows.Count == 0)
+        else if (Ds.Tables["Table"].Rows.Count == 0)
         {
             Log("This login code does not have sufficient information");
             return;
         }
-        else if (Ds_2.Tables["Table"].Rows.Count == 1)
+        else if (Ds.Tables["Table"].Rows.Count == 1)
         {
-            Row = Ds_2.Tables["Table"].Rows[0];
+            Row = Ds.Tables["Table"].Rows[0];
             title = Row["v_your_client_desc_en"].ToString();
             testfilename = Row["cs_testfilename"].ToString();
             // A DBNull or null field leaves the default in place.
@@ -520,7 +520,7 @@ public sealed partial class MainForm : Form
         else
         {
             clientDialog = new SelectionDialog();
-            foreach (DataRow Row_2 in Ds_2.Tables["Table"].Rows)
+            foreach (DataRow Row_2 in Ds.Tables["Table"].Rows)
             {
                 string clientName = string.Empty;
                 string fileName = string.Empty;
@@ -547,7 +547,7 @@ public sealed partial class MainForm : Form
             {
                 string[] parts = clientDialog.itemListBox.SelectedItem.ToString().Split(new string[] { " - " }, StringSplitOptions.None);
                 // The items were added in row order, so the chosen item's index is its row.
-                Row = Ds_2.Tables["Table"].Rows[clientDialog.itemListBox.SelectedIndex];
+                Row = Ds.Tables["Table"].Rows[clientDialog.itemListBox.SelectedIndex];
                 clientDialog.Dispose();
                 foreach (string part in parts)
                 {
@@ -581,7 +581,7 @@ public sealed partial class MainForm : Form
         // returned path and which fixed folder is used.
         if (usePrevious)
         {
-            var selectObject_2 = PosForm.PostQuery(Ds_2,
+            var selectObject_2 = PosForm.PostQuery(Ds,
                                                    "get_is_previous",
                                                    false,
                                                    title,
@@ -592,9 +592,9 @@ public sealed partial class MainForm : Form
                 Log(">> " + selectObject_2.ErrorMessage);
                 return;
             }
-            if (Ds_2.Tables["Table"].Rows.Count > 0)
+            if (Ds.Tables["Table"].Rows.Count > 0)
             {
-                isPrevious = Convert.ToBoolean(Ds_2.Tables["Table"].Rows[0][0]);
+                isPrevious = Convert.ToBoolean(Ds.Tables["Table"].Rows[0][0]);
             }
             else
             {
