@@ -92,7 +92,7 @@ partial class MainForm
         // 
         this.statusBackgroundWorker.WorkerSupportsCancellation = true;
         this.statusBackgroundWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.StatusBackgroundWorker_DoWork);
-        this.statusBackgroundWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.GenericBackgroundWorker_RunWorkerCompleted);
+        this.statusBackgroundWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.StatusBackgroundWorker_RunWorkerCompleted);
         // 
         // progressBar
         // 

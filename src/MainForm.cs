@@ -326,7 +326,7 @@ public sealed partial class MainForm : Form
             Log("Failed to create file" + excelError);
         }
     }
-    private void GenericBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+    private void StatusBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
     }
 
